@@ -54,9 +54,8 @@ namespace Subassembly
                 }
                 else
                 {
-                    // With the DLL present but no template to compare against, nothing is loaded,
-                    // so the later Invoke calls run on null MethodInfo fields.
-                    return;
+                    // With the DLL present but no template to compare against, the existing DLL
+                    // is kept and loaded below.
                 }
             }
 
@@ -86,9 +85,8 @@ namespace Subassembly
                 //compile the assembly based on new subassemblyCodes
                 CompileCodes(resultCodes, assembliesReferenced, realDLLFile);
             }
-            // Reached only when a DLL already exists and is no older than the template, or was
-            // just compiled; when the DLL exists but the template is missing, the return above
-            // skips this and every method field stays null.
+            // Reached when a DLL already exists and is no older than the template or there is no
+            // template, or was just compiled.
             InitializeMethods(realDLLFile);
 		}
 
@@ -98,9 +96,8 @@ namespace Subassembly
         /// <param name="dllFile"></param>
         private static void InitializeMethods(string dllFile)
         {
-            // Any load, type-lookup or construction failure is swallowed, leaving some or all
-            // static fields null; the failure surfaces later as an exception from the first
-            // pass-through call.
+            // Any load, type-lookup or construction failure is rethrown, so it escapes the
+            // static constructor like a compile failure.
             try
             {
                 //Load assembly from dll file
@@ -120,7 +117,7 @@ namespace Subassembly
             }
             catch(Exception)
             {
-
+                throw;
             }
        }
 

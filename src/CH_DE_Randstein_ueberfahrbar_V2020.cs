@@ -72,13 +72,9 @@ namespace Subassembly
                 resultCodes = resultCodes.Replace("%Version_Proxy%", "13.0.613.0");
 
                 //Specify referenced assemblies required for compiling
-                string assemblyReference1 = "System.Windows.Forms.dll";
-                string assemblyReference2 = "Microsoft.CSharp.dll";
-                string assemblyReference3 = "System.dll";
-
                 string[] assembliesReferenced =
                     {
-                        assemblyReference1, assemblyReference2, assemblyReference3
+                        "System.Windows.Forms.dll", "Microsoft.CSharp.dll", "System.dll"
                     };
                 //Firstly delete the already existing real dll
                 if(File.Exists(realDLLFile)) File.Delete(realDLLFile);
